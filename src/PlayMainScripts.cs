@@ -47,7 +47,7 @@ public class PlayMainScripts : MonoBehaviour
         else
         {
             // The mute setting is read once here. A missing AudioSource leaves sound unchanged.
-            audioSource.mute = CameraControler.isMute;
+            audioSource.mute = Settingsound.isMute;
         }
     }
     void BtGoiYOnClick(GameObject go)

@@ -31,6 +31,6 @@ public class Settingsound : MonoBehaviour
 
     void OnMouseDown()
     {
-        
+        ChangIcon();
     }
 }

@@ -179,12 +179,21 @@ public static class Host
             Vector3 at = t.GetComponent<LineScripts>().vitri;
             UI2DSprite line = t.GetComponent<UI2DSprite>();
             if (line.height == 4)
-                path.Add(string.Format("row {0}, cols {1}-{2}", (int)Math.Round(-at.y / 105),
-                    (int)Math.Round(at.x / 90 - (line.width - 4) / 180f), (int)Math.Round(at.x / 90 + (line.width - 4) / 180f)));
+                path.Add("row " + Cell(-at.y, 105) + ", cols " + Span(at.x, line.width, 90));
             else
-                path.Add(string.Format("col {0}, rows {1}-{2}", (int)Math.Round(at.x / 90),
-                    (int)Math.Round(-at.y / 105 - (line.height - 4) / 210f), (int)Math.Round(-at.y / 105 + (line.height - 4) / 210f)));
+                path.Add("col " + Cell(at.x, 90) + ", rows " + Span(-at.y, line.height, 105));
         }
+    }
+
+    // The end cells of a segment centred there, whose length is the distance between their centres plus 4.
+    static string Span(float centre, int length, float cell)
+    {
+        return Cell(centre - (length - 4) / 2f, cell) + "-" + Cell(centre + (length - 4) / 2f, cell);
+    }
+
+    static int Cell(float at, float cell)
+    {
+        return (int)Math.Round(at / cell);
     }
 
     static string Screen()
@@ -201,8 +210,10 @@ public static class Host
                 clickable.Add(go.name + (icon != null ? " [" + icon.sprite.name + "]" : ""));
         }
         s.Append("click: " + string.Join(", ", clickable) + "\n");
-        if (GameObject.Find("Grid") != null)
+        GameObject grid = GameObject.Find("Grid");
+        if (grid != null)
         {
+            List<Transform> tiles = grid.GetComponent<UIGrid>().GetChildList();
             s.Append("    ");
             for (int c = 0; c < 16; c++) s.Append(string.Format("{0,3} ", c));
             for (int r = 0; r < 7; r++)
@@ -210,7 +221,7 @@ public static class Host
                 s.Append(string.Format("\n{0,3} ", r));
                 for (int c = 0; c < 16; c++)
                 {
-                    GameObject tile = Tile(r.ToString(), c.ToString());
+                    GameObject tile = tiles[r * 16 + c].gameObject;
                     int value = tile.GetComponent<ConPikachuScripts>().GiaTri;
                     bool selected = tile.GetComponent<Animator>().GetInteger("Chon") == 1;
                     s.Append(value > 0 ? string.Format("{0,3}{1}", value, selected ? "*" : " ") : "    ");

@@ -55,10 +55,9 @@ public static class NGUITools
         return go;
     }
 
-    // Unparented at once, so that the parent's child list no longer holds it.
+    // Object.Destroy unparents it at once, so that the parent's child list no longer holds it.
     public static void Destroy(GameObject go)
     {
-        go.transform.parent = null;
         Object.Destroy(go);
     }
 }

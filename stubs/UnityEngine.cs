@@ -281,8 +281,8 @@ namespace UnityEngine
             List<MonoBehaviour> running = new List<MonoBehaviour>();
             foreach (GameObject go in scene.ToArray())
                 if (go.activeInHierarchy)
-                    foreach (Component c in go.components)
-                        if (c is MonoBehaviour && ((MonoBehaviour)c).enabled) running.Add((MonoBehaviour)c);
+                    foreach (MonoBehaviour b in go.GetComponents<MonoBehaviour>())
+                        if (b.enabled) running.Add(b);
             return running;
         }
 

@@ -365,9 +365,9 @@ public class PlayMainScripts : MonoBehaviour
                         {
                             for (int j = 0; j < _socot; j++)
                             {
-                                ConPikachu.GetComponent<UI2DSprite>().depth = i*_sohang + j;
+                                ConPikachu.GetComponent<UI2DSprite>().depth = i*_socot + j;
                                 ConPikachu.GetComponent<ConPikachuScripts>()
-                                          .KhoiTao(_mangConPikachus[i, j], i, j, i*_sohang + j);
+                                          .KhoiTao(_mangConPikachus[i, j], i, j, i*_socot + j);
                                 // A child is added for every cell, the empty border included, in
                                 // row-major order. The rest of the class relies on this when it
                                 // finds the child of cell (row, col) at index row*_socot + col.

@@ -8,7 +8,7 @@ public class Quitgame : MonoBehaviour {
         iTween.ShakePosition(
             gameObject,
             new Vector3(0.02f, 0.02f),
-             0);
+            8);
     }
 	
 	// Update is called once per frame

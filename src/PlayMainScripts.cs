@@ -571,8 +571,8 @@ public class PlayMainScripts : MonoBehaviour
         List<Transform> listTransform = GridConPikachu.GetComponent<UIGrid>().GetChildList();
         ConPikachuScripts conPikachu1 = go1.GetComponent<ConPikachuScripts>();
         ConPikachuScripts conPikachu2 = go2.GetComponent<ConPikachuScripts>();
-        double row1 = conPikachu1.ChiSoHang;
-        double row2 = conPikachu2.ChiSoHang;
+        int row1 = conPikachu1.ChiSoHang;
+        int row2 = conPikachu2.ChiSoHang;
         //khong cung hang, cungcot
         if (conPikachu1.ChiSoCot != conPikachu2.ChiSoCot && row1 != row2)
         {
